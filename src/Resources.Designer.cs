@@ -52,6 +52,12 @@ namespace FenmeZo {
 			ballMiss = 7264,
 			ballHitWall = 17558,
 			beep = 24604,
+			click = 1,
+			countdown = 2,
+			close = 3,
+			shot01 = 4,
+			attack01 = 5,
+			hit01 = 6,
 		}
 		
 		[System.Serializable]

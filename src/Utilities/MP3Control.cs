@@ -1,5 +1,6 @@
 using System.IO;
 using System.Threading;
+using Microsoft.SPOT.Hardware;
 
 using FenmeZo.Drivers;
 
@@ -54,11 +55,10 @@ namespace FenmeZo.Utilities
                 _file = File.Open((string)_source, FileMode.Open, FileAccess.Read);
 
                 int size = _file.Read(_buffer, 0, _buffer.Length);
-                // The whole buffer is sent on every pass, so the last pass also sends bytes left
-                // over from the previous chunk past size.
+                // Only the bytes read are sent, so the last chunk stops at size.
                 while (size > 0 && !_done)
                 {
-                    VS1053.SendData(_buffer);
+                    VS1053.SendData(size < _buffer.Length ? Utility.ExtractRangeFromArray(_buffer, 0, size) : _buffer);
                     size = _file.Read(_buffer, 0, _buffer.Length);
                 }
                 _file.Close();

@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using System.Threading;
+using FenmeZo.Utilities;
+using Stubs;
+using Xunit;
+
+namespace FenmeZo.Tests
+{
+    public class SoundTests : BoardTest
+    {
+        private static void Played()
+        {
+            Assert.True(SpinWait.SpinUntil(() => !MP3Control.InUse(), 5000));
+        }
+
+        private static byte[] File(int size)
+        {
+            byte[] data = new byte[size];
+            new Random(size).NextBytes(data);
+            System.IO.File.WriteAllBytes(Path.Combine(Path.GetTempPath(), "fenmezo.mp3"), data);
+            MP3Control.SetSource(Path.Combine(Path.GetTempPath(), "fenmezo.mp3"));
+            return data;
+        }
+
+        [Fact]
+        public void AWindowsNoiseReachesTheDecoder()
+        {
+            Run("select", "right");
+            Played();
+            Assert.Equal(Resources.GetBytes(Resources.BinaryResources.click), Decoder.Received);
+        }
+
+        [Fact]
+        public void AFileReachesTheDecoderByteForByte()
+        {
+            byte[] data = File(5000);
+            Decoder.DataRequest = false;
+            MP3Control.Play();
+            Assert.True(MP3Control.InUse());
+            Decoder.DataRequest = true;
+            Played();
+            Assert.Equal(data, Decoder.Received);
+        }
+
+        [Fact]
+        public void StopEndsAFileEarly()
+        {
+            File(100000);
+            Decoder.DataRequest = false;
+            MP3Control.Play();
+            MP3Control.Stop();
+            Decoder.DataRequest = true;
+            Played();
+            Assert.Empty(Decoder.Received);
+        }
+    }
+}
