@@ -21,7 +21,7 @@ namespace Stubs
         /// <summary>
         /// Milliseconds of board time.
         /// </summary>
-        public static long Now { get; private set; }
+        internal static long Now { get; private set; }
 
         /// <summary>
         /// Empties the board for the next test: no windows, timers, devices or USB listeners.
@@ -51,9 +51,9 @@ namespace Stubs
                         element.RaiseButtonDown(press);
                     break;
                 case "touch":
-                    Window top = Top();
-                    TouchEventArgs touch = new TouchEventArgs(int.Parse(words[1]), int.Parse(words[2]));
-                    for (UIElement element = top.HitTest(int.Parse(words[1]), int.Parse(words[2])); element != null; element = element.Parent)
+                    int x = int.Parse(words[1]), y = int.Parse(words[2]);
+                    TouchEventArgs touch = new TouchEventArgs(x, y);
+                    for (UIElement element = Top().HitTest(x, y); element != null; element = element.Parent)
                         element.RaiseTouchDown(touch);
                     break;
                 case "plug":
@@ -90,7 +90,7 @@ namespace Stubs
         /// <summary>
         /// Lets board time pass, with each timer ticking when it is due.
         /// </summary>
-        public static void Wait(long ms)
+        internal static void Wait(long ms)
         {
             long end = Now + ms;
             while (true)
