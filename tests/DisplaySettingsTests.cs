@@ -10,13 +10,18 @@ namespace FenmeZo.Tests
             Run("right", "select");
         }
 
+        private void AssertApplied(string size, int divider)
+        {
+            string applied = Assert.Single(Printed("LCD"));
+            Assert.Contains(size, applied);
+            Assert.EndsWith("PixelClockDivider " + divider, applied);
+        }
+
         [Fact]
         public void SelectAppliesThePickedResolution()
         {
             Run("down", "down", "select");
-            string applied = Assert.Single(Printed("LCD"));
-            Assert.Contains("Width 480, Height 272,", applied);
-            Assert.EndsWith("PixelClockDivider 8", applied);
+            AssertApplied("Width 480, Height 272,", 8);
         }
 
         [Fact]
@@ -25,9 +30,7 @@ namespace FenmeZo.Tests
             Run("select", "touch 50 40");
             Assert.Empty(Printed("LCD"));
             Run("select");
-            string applied = Assert.Single(Printed("LCD"));
-            Assert.Contains("Width 320, Height 240,", applied);
-            Assert.EndsWith("PixelClockDivider 4", applied);
+            AssertApplied("Width 320, Height 240,", 4);
         }
 
         [Fact]
@@ -36,9 +39,7 @@ namespace FenmeZo.Tests
             Run("touch 310 5");
             SystemInfo.SystemID.Model = 5;
             Run("select", "down", "select");
-            string applied = Assert.Single(Printed("LCD"));
-            Assert.Contains("Width 320, Height 240,", applied);
-            Assert.EndsWith("PixelClockDivider 8", applied);
+            AssertApplied("Width 320, Height 240,", 8);
         }
     }
 }

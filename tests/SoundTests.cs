@@ -18,8 +18,9 @@ namespace FenmeZo.Tests
         {
             byte[] data = new byte[size];
             new Random(size).NextBytes(data);
-            System.IO.File.WriteAllBytes(Path.Combine(Path.GetTempPath(), "fenmezo.mp3"), data);
-            MP3Control.SetSource(Path.Combine(Path.GetTempPath(), "fenmezo.mp3"));
+            string path = Path.Combine(Path.GetTempPath(), "fenmezo.mp3");
+            System.IO.File.WriteAllBytes(path, data);
+            MP3Control.SetSource(path);
             return data;
         }
 
