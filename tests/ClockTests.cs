@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using GHIElectronics.NETMF.Hardware;
+using Stubs;
 using Xunit;
 
 namespace FenmeZo.Tests
@@ -49,6 +50,7 @@ namespace FenmeZo.Tests
             Assert.Contains("text \"Clock\" 10,8", Screen());
             Run("touch 300 10");
             Assert.Contains("rect 0,0 100x80 Blue", Screen());
+            Assert.Empty(Board.Timers);
             Run("select");
             Assert.Contains("text \"Clock\" 10,8", Screen());
         }

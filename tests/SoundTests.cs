@@ -18,7 +18,7 @@ namespace FenmeZo.Tests
         {
             byte[] data = new byte[size];
             new Random(size).NextBytes(data);
-            string path = Path.Combine(Path.GetTempPath(), "fenmezo.mp3");
+            string path = Path.Combine(Path.GetTempPath(), "fenmezo" + size + ".mp3");
             System.IO.File.WriteAllBytes(path, data);
             MP3Control.SetSource(path);
             return data;
@@ -45,15 +45,16 @@ namespace FenmeZo.Tests
         }
 
         [Fact]
-        public void StopEndsAFileEarly()
+        public void PlayingAgainStopsTheFileBefore()
         {
             File(100000);
             Decoder.DataRequest = false;
             MP3Control.Play();
-            MP3Control.Stop();
+            byte[] data = File(5000);
+            MP3Control.Play();
             Decoder.DataRequest = true;
             Played();
-            Assert.Empty(Decoder.Received);
+            Assert.Equal(data, Decoder.Received);
         }
     }
 }

@@ -31,10 +31,10 @@ namespace FenmeZo.Tests
             stars.ToScreen(screen);
             Assert.Equal(new[] { 3, 51, 99, 147, 195 }, RowsLit(screen));
 
-            stars.Speed = 100;
+            stars.Speed = 45;
             screen.Clear();
             stars.ToScreen(screen);
-            Assert.Equal(new[] { 0, 103, 151, 199 }, RowsLit(screen));
+            Assert.Equal(new[] { 0, 48, 96, 144, 192 }, RowsLit(screen));
         }
     }
 }

@@ -93,9 +93,10 @@ namespace FenmeZo.Presentation
 
         private void UpdateTime()
         {
-            time[0] = DateTime.Now.Hour;
-            time[1] = DateTime.Now.Minute;
-            time[2] = DateTime.Now.Second;
+            DateTime now = DateTime.Now;
+            time[0] = now.Hour;
+            time[1] = now.Minute;
+            time[2] = now.Second;
             // AM: time[3] = 0
             // PM: time[3] = 1
             time[3] = (time[0] < 12) ? 0 : 1;
@@ -311,6 +312,7 @@ namespace FenmeZo.Presentation
 
         public override void Exit()
         {
+            timer.Stop();
             // The screen that opened this one gets focus back after it closes.
             base.Close();
             _window.SetFocus();

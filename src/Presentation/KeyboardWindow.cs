@@ -324,6 +324,7 @@ namespace FenmeZo.Presentation
                             TakeDamage();
                             running = false;
                             nextWordTime = 1; // wait one second for next word
+                            break;
                         }
                     }
                     // display what we've gotten right, also check for a win

@@ -37,7 +37,7 @@ namespace FenmeZo.Starship
             {
                 // if the star is on the bottom of the screen, move it up top
                 //    and set a new random X axis
-                if (starY[i] + speed > screen.Height)
+                if (starY[i] + speed >= screen.Height)
                 {
                     starY[i] = 0;
                     starX[i] = random.Next() % screen.Width;

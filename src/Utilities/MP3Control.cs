@@ -38,13 +38,13 @@ namespace FenmeZo.Utilities
         }
 
         /// <summary>
-        /// Only sets a flag: the loop exits after its current chunk. A built-in sound is sent in a
-        /// single call and is not stopped mid-call by this.
+        /// Ends the loop and waits for it, so nothing more reaches the decoder.
         /// </summary>
         public static void Stop()
         {
             _done = true;
             VS1053.Shutdown();
+            if (_thread != null) _thread.Join();
         }
 
         private static void Loop()
