@@ -16,7 +16,7 @@ namespace FenmeZo.Presentation
         /// </summary>
         private static Bitmap closeBitmap;
         private Font _font;
-        private string _defaultTitle;
+        private string _title;
         private Brush _brush;
 
         public TitleBar(string title)
@@ -36,9 +36,9 @@ namespace FenmeZo.Presentation
         public override void OnRender(DrawingContext dc)
         {
             base.OnRender(dc);
-            dc.DrawRectangle(_brush, null, 0, 0, Width, 30);
+            dc.DrawRectangle(_brush, null, 0, 0, Width, Height);
             dc.DrawImage(closeBitmap, Width - closeBitmap.Width, 0);
-            dc.DrawText(_defaultTitle, _font, Colors.White, 10, 8);
+            dc.DrawText(_title, _font, Colors.White, 10, 8);
         }
 
         /// <summary>
@@ -59,6 +59,6 @@ namespace FenmeZo.Presentation
             return result;
         }
 
-        public string Title { get { return _defaultTitle; } set { _defaultTitle = value; } }
+        public string Title { get { return _title; } set { _title = value; } }
     }
 }
